@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace TelneMex.BattleMedal
+{
+    /// <summary>
+    /// Holds no behaviour yet and has an empty Start.
+    /// </summary>
+    public class ProfileManager : ManagerActorFramework.Manager<ProfileManager>
+    {
+        #region UNITY METHODS
+
+        private void Start()
+        {
+        }
+
+        #endregion
+    }
+}
