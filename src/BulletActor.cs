@@ -1,5 +1,6 @@
 using UnityEngine;
 using BattleMedal.ManagerActorFramework;
+using ManagerActorFramework;
 
 namespace TelneMex.BattleMedal
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cinemachine;
 using BattleMedal.ManagerActorFramework;
+using ManagerActorFramework;
 using UnityEngine.SceneManagement;
 
 namespace TelneMex.BattleMedal

@@ -167,7 +167,7 @@ namespace TelneMex.BattleMedal
                 hitDamageData =
                 {
                     opponentId = Singleton<UserManager>.Instance.userId,
-                    getDamageMethods = _ownerId == Singleton<UserManager>.Instance.userId ? GetDamageMethods.GrenadeDamageMe : GetDamageMethods.GrenadeDamageOther,
+                    getDamageMethods = _ownerId == Singleton<UserManager>.Instance.userId ? GetDamageMethods.ByMe : GetDamageMethods.Opponent_Grenade,
                     damagePos = _newPosData
                 }
             };

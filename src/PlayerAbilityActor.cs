@@ -128,7 +128,7 @@ namespace TelneMex.BattleMedal
 		/// </summary>
 		AbilityType GetAbilityType(Character character)
 		{
-			Character_Asset[] characters = Singleton<AssetManager>.Instance.Characters;
+			Character_Asset[] characters = Singleton<AssetManager>.Instance.Characters.ToArray();
 			foreach (Character_Asset item in characters)
 			{
 				if (item.CharacterData.CharacterInfo.Character == character)

@@ -6,12 +6,6 @@ using ManagerActorFramework;
 
 namespace TelneMex.BattleMedal.SocketIO
 {
-    public enum SocketConnectionStatus
-    {
-        Connected,
-        Disconnected
-    }
-
     /// <summary>
     /// Owns the single socket connection and routes incoming events to the ISocketOn and
     /// ISocketEmit handlers registered by name.

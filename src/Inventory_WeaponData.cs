@@ -1,0 +1,6 @@
+namespace TelneMex.BattleMedal
+{
+    public class Inventory_WeaponData
+    {
+    }
+}
