@@ -197,6 +197,8 @@ namespace TelneMex.BattleMedal
 
         public void PlayMusic(Musics sceneMusic)
         {
+            SoundList_Asset soundList = AssetManager.Instance.SoundList;
+            StartCoroutine(Play(sceneMusic == Musics.Battle ? soundList.Battle_Music : soundList.Home_Music));
         }
 
         /// <summary>

@@ -131,7 +131,25 @@ namespace UnityEngine
         private static Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> _contacts =
             new Dictionary<(int, int), (Collider2D, Collider2D, bool)>();
 
+        private static readonly HashSet<(int, int)> _ignoredLayers = new HashSet<(int, int)>();
+
         public static Vector2 gravity => new Vector2(0f, -9.81f);
+
+        /// <summary>
+        /// The layer collision matrix: colliders on these two layers do not touch.
+        /// </summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore)
+            {
+                _ignoredLayers.Add(key);
+            }
+            else
+            {
+                _ignoredLayers.Remove(key);
+            }
+        }
 
         /// <summary>
         /// The nearest collider on a layer of layerMask that the segment touches (one it starts in counts).
@@ -183,7 +201,11 @@ namespace UnityEngine
             return EngineHost.LiveObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>().ToList();
         }
 
-        internal static void Reset() => _contacts.Clear();
+        internal static void Reset()
+        {
+            _contacts.Clear();
+            _ignoredLayers.Clear();
+        }
 
         /// <summary>
         /// Moves the bodies, pushes dynamic ones out of static solid boxes and sends the contact messages.
@@ -225,7 +247,9 @@ namespace UnityEngine
                     Rigidbody2D bodyA = owners[a], bodyB = owners[b];
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool dynamic = bodyA != null && !bodyA.isKinematic || bodyB != null && !bodyB.isKinematic;
-                    if (ReferenceEquals(bodyA, bodyB) || !trigger && !dynamic || !Touch(a.bounds, b.bounds))
+                    int layerA = a.gameObject.layer, layerB = b.gameObject.layer;
+                    if (ReferenceEquals(bodyA, bodyB) || !trigger && !dynamic || !Touch(a.bounds, b.bounds)
+                        || _ignoredLayers.Contains((Math.Min(layerA, layerB), Math.Max(layerA, layerB))))
                     {
                         continue;
                     }
