@@ -1,0 +1,95 @@
+using System.Linq;
+using System.Reflection;
+using BattleMedal.Host;
+using Cinemachine;
+using TelneMex.BattleMedal;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace BattleMedal.Tests
+{
+    /// <summary>
+    /// The battle scene: entering from game_status, joining, leaving and coming back.
+    /// </summary>
+    public class BattleTests : HostTest
+    {
+        public BattleTests(ServerFixture server) : base(server)
+        {
+        }
+
+        [Fact]
+        public void Enter_FillsSpawnPanelLeaderboardAndOpponents_AndCardsChangeCharacter()
+        {
+            using (var peer = new Peer("enter-peer"))
+            {
+                peer.Emit("battle_join", "{\"character\":102}");
+                peer.WaitFor("battle_join_result");
+                EnterBattle("enter");
+
+                Assert.True(OpponentsManager.Instance.opponentsInBattle.ContainsKey(peer.UserId));
+                Assert.Contains(EngineHost.LiveObjects, g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == "Player-enter-peer");
+                Assert.Equal("Jeff", GameHost.Find("CC_Name_Txt").GetComponent<Text>().text);
+                Assert.Same(AssetManager.Instance.SoundList.Battle_Music, SoundManager.Instance.GetComponent<AudioSource>().clip);
+                Assert.Same(AssetManager.Instance.Cursor_crosshair.cursor, Cursor.CurrentTexture);
+
+                GameHost.Execute("click ChangeCharacter_Btn");
+                GameHost.Execute("click Bob/Select_Btn");
+                Assert.Equal("Bob", GameHost.Find("CC_Name_Txt").GetComponent<Text>().text);
+            }
+        }
+
+        [Fact]
+        public void Join_SpawnsOurPlayerWithChosenCharacter_CameraAndControls()
+        {
+            using (var peer = new Peer("join-peer"))
+            {
+                EnterBattle("join");
+                GameHost.Execute("click ChangeCharacter_Btn");
+                GameHost.Execute("click Nero/Select_Btn");
+                GameHost.Execute("click Spawn_Btn");
+                Assert.True(RunUntil(() => PlayerManager.Instance.playerActor != null));
+                GameHost.Run(0.2f);
+
+                PlayerActor player = PlayerManager.Instance.playerActor;
+                Assert.Equal(Character.NERO, player.CharacterManager.character);
+                Assert.Same(player.transform, Object.FindObjectsOfType<CinemachineVirtualCamera>(false).Single().m_Follow);
+                Assert.True(PlayerControllerManager.Instance.PcUi_Obj.activeSelf);
+                Assert.Contains("u-join", peer.WaitFor("opponent_joined"));
+            }
+        }
+
+        [Fact]
+        public void Leave_BringsBackTheMenu_AndASecondEntryWorks()
+        {
+            using (var peer = new Peer("leave-peer"))
+            {
+                Join("leave");
+                GameHost.Execute("click Menu_Btn");
+                Assert.True(RunUntil(() => Scene == "Menu"));
+                Assert.Contains("u-leave", peer.WaitFor("opponent_leaved"));
+
+                GameHost.Execute("click Battle_Btn");
+                Assert.True(RunUntil(() => GameHost.Find("MainSpawn_Panel") != null));
+                GameHost.Execute("click Spawn_Btn");
+                Assert.True(RunUntil(() => PlayerManager.Instance.playerActor != null));
+                Assert.Contains("u-leave", peer.WaitFor("opponent_joined"));
+                Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
+            }
+        }
+
+        [Fact]
+        public void Join_RefusedForUnknownCharacter_SpawnsNoPlayer()
+        {
+            EnterBattle("refused");
+            var spawnPanel = Object.FindObjectsOfType<SpawnPanelActor>(false).Single();
+            var joinData = (JoinBattleData)typeof(SpawnPanelActor).GetField("joinBattleData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(spawnPanel);
+            joinData.character = Character.Unkown;
+
+            GameHost.Execute("click Spawn_Btn");
+
+            Assert.True(RunUntil(() => EngineHost.Log.Any(line => line.Contains("HATA: BattleJoinError"))));
+            Assert.Null(PlayerManager.Instance.playerActor);
+        }
+    }
+}
