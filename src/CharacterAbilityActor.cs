@@ -17,11 +17,25 @@ namespace TelneMex.BattleMedal
         {
             foreach (Character_Asset character in Singleton<AssetManager>.Instance.Characters)
             {
+                if (character.Ability.AbilityData.AbilityType == exportDropAbilityData.abilityItem.dropAbilityData.abilityType)
+                {
+                    Drop(character.Ability, exportDropAbilityData);
+                    return;
+                }
             }
         }
 
+        /// <summary>
+        /// Throws the ability's object from above the dropper, forwards and up on its facing side.
+        /// </summary>
         void Drop(Ability_Asset abilityAsset, ExportDropAbilityData exportDropAbilityData)
         {
+            AbilityItem abilityItem = exportDropAbilityData.abilityItem;
+            GameObject abilityObj = Instantiate(abilityAsset.AbilityObj, (Vector2)transform.position + Vector2.up * 2f, Quaternion.identity);
+            abilityObj.GetComponent<AbilityActor>().InitAbility(abilityAsset.AbilityData.AbilityType, abilityItem.itemId, abilityItem.ownerId);
+
+            Vector2 direction = new Vector2(abilityItem.dropAbilityData.isFacingRight ? 1f : -1f, 1f);
+            abilityObj.GetComponent<Rigidbody2D>().AddForce(direction * abilityItem.dropAbilityData.throwForce);
         }
 
         void Take()

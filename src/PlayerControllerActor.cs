@@ -298,6 +298,11 @@ namespace TelneMex.BattleMedal
                 Update_DecreasePlayerSpeed();
             }
 
+            if (_increasePlayerSpeed > 0)
+            {
+                Update_IncreasePlayerSpeed();
+            }
+
             #endregion DECREASE/INCREASE
         }
 
@@ -361,8 +366,32 @@ namespace TelneMex.BattleMedal
             }
         }
 
+        /// <summary>
+        /// The energy drink raises the speed by half of playerSpeed for five seconds.
+        /// </summary>
         private void TakeAbility_EnergyDrink(object[] args)
         {
+            _increasePlayerSpeedTime = 5f;
+            _increasePlayerSpeedTimer = 0f;
+            _increasePlayerSpeed = playerSpeed / 2f;
+            finalPlayerSpeed = playerSpeed - _decreasePlayerSpeed + _increasePlayerSpeed;
+        }
+
+        /// <summary>
+        /// Called only while _increasePlayerSpeed &gt; 0. When the timer expires it takes the
+        /// speed-up out of finalPlayerSpeed.
+        /// </summary>
+        private void Update_IncreasePlayerSpeed()
+        {
+            _increasePlayerSpeedTimer += Time.deltaTime;
+
+            if (_increasePlayerSpeedTimer >= _increasePlayerSpeedTime)
+            {
+                _increasePlayerSpeedTimer = 0f;
+                _increasePlayerSpeedTime = 0f;
+                _increasePlayerSpeed = 0f;
+                finalPlayerSpeed = playerSpeed - _decreasePlayerSpeed;
+            }
         }
 
         /// <summary>

@@ -231,9 +231,6 @@ namespace TelneMex.BattleMedal
             if (data.abilityItem.ownerId != Singleton<UserManager>.Instance.userId)
                 return;
 
-            // decrease ability amount
-            playerData.abilityAmount -= 1;
-
             // response drop ability
             playerActor.PlayerAbilityActor.ResponseDropAbility(data);
         }

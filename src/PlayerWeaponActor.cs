@@ -89,6 +89,7 @@ namespace TelneMex.BattleMedal
 
             InitCurrentWeapon();
 
+            Listen(false);
             Listen(true);
         }
 
@@ -291,6 +292,7 @@ namespace TelneMex.BattleMedal
             if (currentWeaponInfo.BulletsLeft <= 0 && currentWeaponInfo.ClipsLeft > 0)
             {
                 _Reload(null);
+                return;
             }
             else if (currentWeaponInfo.BulletsLeft <= 0 && currentWeaponInfo.ClipsLeft <= 0)
             {

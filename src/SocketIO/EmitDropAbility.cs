@@ -24,6 +24,7 @@ namespace TelneMex.BattleMedal.SocketIO
                     // args[0] must be a DropAbilityData, or the cast throws.
                     var eventData = (DropAbilityData)args[0];
                     data = JsonConvert.SerializeObject(eventData);
+                    MonoBehaviorHelper<SocketManager>.Instance.Emit("drop_ability", this, data);
                 }
             );
         }
@@ -32,6 +33,7 @@ namespace TelneMex.BattleMedal.SocketIO
         {
             var eventData = (DropAbilityData)args[0];
             data = JsonConvert.SerializeObject(eventData);
+            MonoBehaviorHelper<SocketManager>.Instance.Emit("drop_ability", this, data);
         }
 
         public bool Result(string data)
