@@ -153,6 +153,8 @@ namespace BattleMedal.Tests
             using (var peer = new Peer("grenade-peer"))
             {
                 PlayerActor player = Join("grenade");
+                AimAt((Vector2)player.transform.position + new Vector2(1.5f, -1f));
+                GameHost.Run(0.2f);
 
                 GameHost.Execute("key F 0.05");
 
@@ -161,7 +163,7 @@ namespace BattleMedal.Tests
                 Assert.Contains("\"ownerId\":\"u-grenade\"", peer.WaitFor("opponent_grenade"));
                 Assert.True(RunUntil(() => Live<GrenadeActor>() == 0));
                 Assert.True(Live<Effect>() > 0);
-                Assert.Contains("\"affectedPlayerId\":\"u-grenade\"", peer.WaitFor("damage_grenade"));
+                Assert.Contains("\"affectedPlayerId\":\"u-grenade\"", peer.WaitFor("damage_grenade", "dead_grenade"));
 
                 GameHost.Execute("key F 0.05");
                 Assert.Equal(0, Live<GrenadeActor>());

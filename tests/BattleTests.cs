@@ -28,7 +28,8 @@ namespace BattleMedal.Tests
                 EnterBattle("enter");
 
                 Assert.True(OpponentsManager.Instance.opponentsInBattle.ContainsKey(peer.UserId));
-                Assert.Contains(EngineHost.LiveObjects, g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == "Player-enter-peer");
+                Assert.True(BattleManager.Instance.currentGameStatus.dailyLeaderboard.ContainsKey(peer.UserId));
+                Assert.NotEmpty(Object.FindObjectsOfType<LeaderboardPlayer_Item>(false));
                 Assert.Equal("Jeff", GameHost.Find("CC_Name_Txt").GetComponent<Text>().text);
                 Assert.Same(AssetManager.Instance.SoundList.Battle_Music, SoundManager.Instance.GetComponent<AudioSource>().clip);
                 Assert.Same(AssetManager.Instance.Cursor_crosshair.cursor, Cursor.CurrentTexture);
@@ -54,7 +55,7 @@ namespace BattleMedal.Tests
                 PlayerActor player = PlayerManager.Instance.playerActor;
                 Assert.Equal(Character.NERO, player.CharacterManager.character);
                 Assert.Same(player.transform, Object.FindObjectsOfType<CinemachineVirtualCamera>(false).Single().m_Follow);
-                Assert.True(PlayerControllerManager.Instance.PcUi_Obj.activeSelf);
+                Assert.True(player.PlayerControllerActor.canMove);
                 Assert.Contains("u-join", peer.WaitFor("opponent_joined"));
             }
         }

@@ -37,23 +37,23 @@ namespace BattleMedal.Tests
         }
 
         /// <summary>
-        /// The data of the first event with that name, waiting up to five seconds.
+        /// The data of the first event with one of these names, waiting up to five seconds.
         /// </summary>
-        public string WaitFor(string name)
+        public string WaitFor(params string[] names)
         {
             var watch = Stopwatch.StartNew();
             while (watch.ElapsedMilliseconds < 5000)
             {
                 while (_events.TryDequeue(out var e))
                 {
-                    if (e.name == name)
+                    if (Array.IndexOf(names, e.name) >= 0)
                     {
                         return e.data;
                     }
                 }
                 Thread.Sleep(10);
             }
-            throw new TimeoutException(name);
+            throw new TimeoutException(string.Join(", ", names));
         }
 
         public void Dispose()

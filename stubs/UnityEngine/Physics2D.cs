@@ -288,8 +288,9 @@ namespace UnityEngine
             }
             else
             {
+                // Resting on the box: friction slows the sliding.
                 body.transform.position = new Vector3(p.x, p.y + sy * py, p.z);
-                body.velocity = new Vector2(v.x, v.y * sy < 0f ? 0f : v.y);
+                body.velocity = new Vector2(v.x * 0.9f, v.y * sy < 0f ? 0f : v.y);
             }
         }
 
