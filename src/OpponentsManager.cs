@@ -320,6 +320,8 @@ namespace TelneMex.BattleMedal
             data = (ExportDropAbilityData)args[0];
 
             if (!CanIGoOn(data.abilityItem.ownerId)) return;
+
+            opponentsInBattle[data.abilityItem.ownerId].CharacterManager.CharacterAbilityActor.DropAbility(data);
         }
 
         private void OnTakeAbility(object[] args)
@@ -336,6 +338,8 @@ namespace TelneMex.BattleMedal
             data = (ExportDeadLootData)args[0];
 
             if (!CanIGoOn(data.ownerId)) return;
+
+            opponentsInBattle[data.ownerId].CharacterManager.CharacterLootActor.ProcessLootData(data.lootData);
         }
 
         private void OnTakeLoot(object[] args)

@@ -31,10 +31,12 @@ namespace TelneMex.BattleMedal
 
 		void Listen()
 		{
+			SocketManager.Instance.Subscribe (ManagerEvents.OnServerMessage, OnServerMessage);
 		}
 		void OnServerMessage(params object[] args)
 		{
 			string message = (string)args [0];
+			NewServerMessage (message);
 		}
 		public void NewServerMessage(string message)
 		{
