@@ -206,7 +206,7 @@ namespace BattleMedal.Host
             target.Part = BodyPart.Body;
             target.InitCollider("opponent");
             Activate();
-            Obj("Follower", null, 12.2f, 2.4f).AddComponent<Bot>().target = opponent.transform;
+            Obj("Follower", null, 21f, 2.4f).AddComponent<Bot>().target = opponent.transform;
         }
     }
 }

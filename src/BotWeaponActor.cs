@@ -254,6 +254,7 @@ namespace TelneMex.BattleMedal
             // next allowed time RateOfFire seconds from now.
             while (Time.time > _nextFire)
             {
+                SpawnBullet();
                 _nextFire = Time.time + currentWeaponData.WeaponStatistic.RateOfFire;
             }
         }

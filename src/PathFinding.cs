@@ -125,13 +125,14 @@ namespace TelneMex.BattleMedal
             List<Node> path = new List<Node>();
             Node currentNode = endNode;
 
-            // Walks parent links from the target back to the start. The start node itself is left
-            // out of the path.
+            // Walks parent links from the target back to the start. The start node is kept, so a
+            // rise right after it is seen by the follower's jump test.
             while (currentNode != startNode)
             {
                 path.Add(currentNode);
                 currentNode = currentNode.parent;
             }
+            path.Add(startNode);
 
             Vector2[] wayPoints = SimplifyPath(path);
             // Reversed so the waypoints run from start to target.
