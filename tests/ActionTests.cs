@@ -174,6 +174,8 @@ namespace BattleMedal.Tests
         public void Ability_DropCostsOne_AndTakingTheEnergyDrinkSpeedsUp()
         {
             PlayerActor player = Join("ability");
+            player.transform.position = new Vector3(-8f, 1f, 0f);
+            GameHost.Run(0.3f);
             float speed = Private<float>(player.PlayerControllerActor, "finalPlayerSpeed");
 
             GameHost.Execute("key E 0.1");
@@ -181,8 +183,11 @@ namespace BattleMedal.Tests
             Assert.True(RunUntil(() => Live<AbilityActor>() == 1));
             Assert.Equal(0, PlayerManager.Instance.playerData.abilityAmount);
             GameHost.Run(1f);
-            Transform drink = Object.FindObjectsOfType<AbilityActor>(false).Single().transform;
-            GameHost.Execute(drink.position.x > player.transform.position.x ? "key D 1" : "key A 1");
+            for (int step = 0; step < 20 && Live<AbilityActor>() > 0; step++)
+            {
+                Transform drink = Object.FindObjectsOfType<AbilityActor>(false).Single().transform;
+                GameHost.Execute(drink.position.x > player.transform.position.x ? "key D 0.2" : "key A 0.2");
+            }
             Assert.True(RunUntil(() => Private<float>(player.PlayerControllerActor, "finalPlayerSpeed") > speed));
             Assert.Equal(0, Live<AbilityActor>());
         }
