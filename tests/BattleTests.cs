@@ -75,6 +75,8 @@ namespace BattleMedal.Tests
                 GameHost.Execute("click Spawn_Btn");
                 Assert.True(RunUntil(() => PlayerManager.Instance.playerActor != null));
                 Assert.Contains("u-leave", peer.WaitFor("opponent_joined"));
+                Server.Type("game_message \"Second round\"");
+                Assert.True(RunUntil(() => Object.FindObjectsOfType<GameMessageActor>(false).Single().Message_Txt.text == "Second round"));
                 Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
             }
         }

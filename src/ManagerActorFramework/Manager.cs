@@ -33,7 +33,9 @@ namespace ManagerActorFramework
         }
 
         /// <summary>
-        /// Calls a copy of the subscriber list, so a handler may subscribe or unsubscribe while it runs.
+        /// Calls a copy of the subscriber list, so a handler may subscribe or unsubscribe while it
+        /// runs. Handlers of objects destroyed with their scene are skipped: a manager kept across
+        /// scenes still holds them.
         /// </summary>
         protected void Publish(ManagerEvents managerEvent, params object[] args)
         {
@@ -41,6 +43,10 @@ namespace ManagerActorFramework
             {
                 foreach (var callback in callbacks.ToArray())
                 {
+                    if (callback.Target is UnityEngine.Object owner && owner == null)
+                    {
+                        continue;
+                    }
                     callback(args);
                 }
             }
