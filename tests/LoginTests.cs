@@ -43,9 +43,13 @@ namespace BattleMedal.Tests
         }
 
         [Fact]
-        public void MenuButtons_LoadTheBattleAndOpenLinks()
+        public void MenuButtons_OpenTheInventoryAndLinks_AndLoadTheBattle()
         {
             LogIn("menu");
+            GameHost.Execute("click Jeff_Btn");
+            Assert.NotNull(GameHost.Find("Inventory_Panel"));
+            GameHost.Execute("click Back_Btn");
+            Assert.Null(GameHost.Find("Inventory_Panel"));
 
             GameHost.Execute("click JoinDiscord_Btn");
             GameHost.Execute("click Battle_Btn");
