@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using BattleMedal.Host;
 using TelneMex.BattleMedal;
 using UnityEngine;
@@ -16,25 +15,7 @@ namespace BattleMedal.Tests
         {
         }
 
-        private static T Private<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-        }
-
         private static WeaponInfo Ammo(PlayerActor player) => Private<WeaponInfo>(player.PlayerWeaponActor, "currentWeaponInfo");
-
-        private static int Live<T>() where T : Component => Object.FindObjectsOfType<T>(false).Length;
-
-        /// <summary>
-        /// Puts the mouse on the screen point over this world position.
-        /// </summary>
-        private static void AimAt(Vector2 world)
-        {
-            Camera camera = Camera.main;
-            float pixels = EngineHost.ScreenHeight / 2f / camera.orthographicSize;
-            Vector2 screen = (world - (Vector2)camera.transform.position) * pixels;
-            GameHost.Execute($"mouse {EngineHost.ScreenWidth / 2f + screen.x} {EngineHost.ScreenHeight / 2f + screen.y}");
-        }
 
         [Fact]
         public void MoveAndAim_MovesFacesAndStreamsController()

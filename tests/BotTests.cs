@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using BattleMedal.Host;
 using TelneMex.BattleMedal;
 using UnityEngine;
@@ -21,11 +20,6 @@ namespace BattleMedal.Tests
             GameHost.Start(ServerFixture.Url, "bot", "Bot");
             Assert.True(RunUntil(() => Object.FindObjectsOfType<BotControllerActor>(false).Length == 1));
             return Object.FindObjectsOfType<BotControllerActor>(false).Single();
-        }
-
-        private static T Private<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using BattleMedal.Host;
 using TelneMex.BattleMedal;
 using UnityEngine;
@@ -33,6 +34,24 @@ namespace BattleMedal.Tests
         }
 
         protected static string Scene => SceneManager.GetActiveScene().name;
+
+        protected static int Live<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>(false).Length;
+
+        protected static T Private<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        /// <summary>
+        /// Puts the mouse on the screen point over this world position.
+        /// </summary>
+        protected static void AimAt(Vector2 world)
+        {
+            Camera camera = Camera.main;
+            float pixels = EngineHost.ScreenHeight / 2f / camera.orthographicSize;
+            Vector2 screen = (world - (Vector2)camera.transform.position) * pixels;
+            GameHost.Execute($"mouse {EngineHost.ScreenWidth / 2f + screen.x} {EngineHost.ScreenHeight / 2f + screen.y}");
+        }
 
         /// <summary>
         /// From GameManager's start through the loading bar's tap to the Menu.

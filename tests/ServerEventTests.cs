@@ -26,8 +26,6 @@ namespace BattleMedal.Tests
             return OpponentsManager.Instance.opponentsInBattle[peer.UserId];
         }
 
-        private static int Live<T>() where T : Component => Object.FindObjectsOfType<T>(false).Length;
-
         [Fact]
         public void Opponent_IsMirroredFromJoinToLeave()
         {
@@ -103,10 +101,7 @@ namespace BattleMedal.Tests
                 Transform barrel = GameHost.Find("Barrel").transform;
                 player.transform.position = barrel.position + new Vector3(-5f, 0.5f, 0f);
                 GameHost.Run(0.5f);
-                Camera camera = Camera.main;
-                float pixels = EngineHost.ScreenHeight / 2f / camera.orthographicSize;
-                Vector3 screen = (barrel.position - camera.transform.position) * pixels;
-                GameHost.Execute($"mouse {EngineHost.ScreenWidth / 2f + screen.x} {EngineHost.ScreenHeight / 2f + screen.y}");
+                AimAt(barrel.position);
 
                 GameHost.Execute("mousebutton 0.2");
 
