@@ -189,7 +189,7 @@ namespace BattleMedal.Host
         #region SHOW
 
         /// <summary>
-        /// Scene, open panels and sections, texts, music, cursor, players and, in the bot scene, the bots.
+        /// Scene, open panels and sections, texts, music, cursor, players, pickups and, in the bot scene, the bots.
         /// </summary>
         public static string Show()
         {
@@ -232,6 +232,10 @@ namespace BattleMedal.Host
             foreach (Bot follower in live.Select(g => g.GetComponent<Bot>()).Where(b => b != null))
             {
                 text.AppendLine($"follower: {follower.name} at {Where(follower.transform)} target {(follower.target == null ? "none" : Where(follower.target))}");
+            }
+            foreach (AbilityActor pickup in live.Select(g => g.GetComponent<AbilityActor>()).Where(a => a != null))
+            {
+                text.AppendLine($"pickup: {pickup.abilityId} at {Where(pickup.transform)}");
             }
             int bullets = live.Count(g => g.GetComponent<BulletActor>() != null);
             if (bullets > 0)

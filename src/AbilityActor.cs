@@ -10,7 +10,7 @@ namespace TelneMex.BattleMedal
     public class AbilityActor : Actor<BattlePrefabsManager>
     {
         private AbilityType abilityType = AbilityType.Unkown;
-        private string abilityId;
+        public string abilityId { get; private set; }
         private string ownerId;
 
         public void InitAbility(AbilityType abilityType, string abilityId, string ownerId)

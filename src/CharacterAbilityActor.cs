@@ -4,7 +4,7 @@ using UnityEngine;
 namespace TelneMex.BattleMedal
 {
     /// <summary>
-    /// The drop and take methods here take their inputs but change nothing.
+    /// Throws the abilities this character drops and removes the pickups it takes.
     /// </summary>
     public class CharacterAbilityActor : Actor<CharacterManager>
     {
@@ -38,8 +38,18 @@ namespace TelneMex.BattleMedal
             abilityObj.GetComponent<Rigidbody2D>().AddForce(direction * abilityItem.dropAbilityData.throwForce);
         }
 
-        void Take()
+        /// <summary>
+        /// Removes the pickup with this id, which the server says this character took.
+        /// </summary>
+        public void Take(string abilityId)
         {
+            foreach (AbilityActor abilityActor in FindObjectsOfType<AbilityActor>(false))
+            {
+                if (abilityActor.abilityId == abilityId)
+                {
+                    abilityActor.DestroyActor();
+                }
+            }
         }
     }
 }

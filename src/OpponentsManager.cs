@@ -311,8 +311,8 @@ namespace TelneMex.BattleMedal
         }
 
         /// <summary>
-        /// The ability and loot handlers below only validate the owner id and do nothing more for
-        /// opponents.
+        /// The ability and loot handlers below act for the opponent who dropped or took the item;
+        /// OnTakeLoot only validates the owner id.
         /// </summary>
         private void OnDropAbility(object[] args)
         {
@@ -329,7 +329,9 @@ namespace TelneMex.BattleMedal
             var data = new ExportTakeAbilityData();
             data = (ExportTakeAbilityData)args[0];
 
-            if (!CanIGoOn(data.ownerId)) return;
+            if (!CanIGoOn(data.affectedPlayerId)) return;
+
+            opponentsInBattle[data.affectedPlayerId].CharacterManager.CharacterAbilityActor.Take(data.abilityId);
         }
 
         private void OnDropLoot(object[] args)

@@ -129,6 +129,31 @@ namespace BattleMedal.Tests
         }
 
         [Fact]
+        public void PickupsThatAnOpponentTakes_LeaveOurScreen()
+        {
+            using (var peer = new Peer("taker-peer"))
+            {
+                peer.Emit("battle_join", "{\"character\":101}");
+                PlayerActor player = Join("dropper");
+                Opponent(peer);
+                player.transform.position = new Vector3(-8f, 1f, 0f);
+                void PeerTakesTheDrink()
+                {
+                    Assert.True(RunUntil(() => Live<AbilityActor>() == 1));
+                    GameHost.Run(1f);
+                    string id = Object.FindObjectsOfType<AbilityActor>(false).Single().abilityId;
+                    peer.Emit("take_ability", $"{{\"abilityId\":\"{id}\",\"abilityPos\":{{\"posX\":0,\"posY\":0}},\"abilityType\":200}}");
+                    Assert.True(RunUntil(() => Live<AbilityActor>() == 0));
+                }
+
+                GameHost.Execute("key E 0.1");
+                PeerTakesTheDrink();
+                peer.Emit("drop_ability", "{\"throwForce\":300,\"isFacingRight\":true,\"abilityType\":200,\"playerPos\":{\"posX\":0,\"posY\":0}}");
+                PeerTakesTheDrink();
+            }
+        }
+
+        [Fact]
         public void Messages_AreShownInTheirActors()
         {
             Join("messages");
