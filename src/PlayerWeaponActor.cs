@@ -72,7 +72,7 @@ namespace TelneMex.BattleMedal
         #endregion BulletInfo
 
         /// <summary>
-        /// Call once. Listen(true) subscribes every time and is never undone here.
+        /// Called on join and on respawn: both weapons start full, and the events are bound once.
         /// </summary>
         public void Setup(CharacterManager characterManager, bool isPrimaryWeapon, Character character)
         {
@@ -88,6 +88,7 @@ namespace TelneMex.BattleMedal
             _changeRequest = false;
 
             InitCurrentWeapon();
+            TakeAbility_AmmoBox();
 
             Listen(false);
             Listen(true);
@@ -129,21 +130,14 @@ namespace TelneMex.BattleMedal
         #region WEAPON INITIALIZATION
 
         /// <summary>
-        /// Loads both weapons' data, then builds a new WeaponInfo with full clips for both. Every
-        /// call therefore refills ammo for both slots, including the call made after a weapon
-        /// change.
+        /// Loads both weapons' data and makes the chosen one current. Each slot keeps its own
+        /// ammo, so a weapon change refills neither.
         /// </summary>
         public void InitCurrentWeapon()
         {
             primaryWeaponData = Singleton<AssetManager>.Instance.Get_Weapon(primaryWeaponId).WeaponData;
-            primaryWeaponInfo = new WeaponInfo();
-            primaryWeaponInfo.BulletsLeft = primaryWeaponData.WeaponStatistic.BulletsPerClip;
-            primaryWeaponInfo.ClipsLeft = primaryWeaponData.WeaponStatistic.NumberOfClips;
 
             secondaryWeaponData = Singleton<AssetManager>.Instance.Get_Weapon(secondaryWeaponId).WeaponData;
-            secondaryWeaponInfo = new WeaponInfo();
-            secondaryWeaponInfo.BulletsLeft = secondaryWeaponData.WeaponStatistic.BulletsPerClip;
-            secondaryWeaponInfo.ClipsLeft = secondaryWeaponData.WeaponStatistic.NumberOfClips;
 
             currentWeaponData = isPrimaryWeapon ? primaryWeaponData : secondaryWeaponData;
             currentWeaponInfo = isPrimaryWeapon ? primaryWeaponInfo : secondaryWeaponInfo;
@@ -324,7 +318,7 @@ namespace TelneMex.BattleMedal
 
         /// <summary>
         /// args[0]: true means the server switched to the primary weapon. The outgoing slot is
-        /// saved before InitCurrentWeapon rebuilds both slots.
+        /// saved with its ammo.
         /// </summary>
         private void PlayerWeaponChangeSuccess(params object[] args)
         {

@@ -117,15 +117,22 @@ namespace BattleMedal.Tests
         }
 
         [Fact]
-        public void ChangeWeapon_PutsTheOtherWeaponInHand()
+        public void ChangeWeapon_PutsTheOtherWeaponInHand_AndBackWithItsAmmo()
         {
             PlayerActor player = Join("change");
+            string primary = player.PlayerWeaponActor.primaryWeaponId;
             string secondary = player.PlayerWeaponActor.secondaryWeaponId;
+            int bullets = Ammo(player).BulletsLeft -= 5;
+            int clips = Ammo(player).ClipsLeft -= 1;
 
             GameHost.Execute("key Q 0.1");
 
             Assert.True(RunUntil(() => player.PlayerWeaponActor.currentWeaponData.Id == secondary));
             Assert.False(player.PlayerWeaponActor.isPrimaryWeapon);
+            GameHost.Execute("key Q 0.1");
+            Assert.True(RunUntil(() => player.PlayerWeaponActor.currentWeaponData.Id == primary));
+            Assert.Equal(bullets, Ammo(player).BulletsLeft);
+            Assert.Equal(clips, Ammo(player).ClipsLeft);
         }
 
         [Fact]
