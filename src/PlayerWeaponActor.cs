@@ -273,7 +273,7 @@ namespace TelneMex.BattleMedal
         #region Fire
 
         /// <summary>
-        /// An empty clip with spares left sends a reload request and then still tries to fire.
+        /// An empty clip with spares left sends a reload request instead of firing.
         /// Fully empty does nothing.
         /// </summary>
         private void _Fire(params object[] args)
