@@ -20,6 +20,7 @@ namespace TelneMex.BattleMedal
         [Header("PC Ui")]
         public GameObject PcUi_Obj;
         public Animator PcUi_Anim;
+        public Text Ammo_Txt;
 
         // MOBILE components
         [Header("# Mobile Ui #")]
@@ -141,6 +142,7 @@ namespace TelneMex.BattleMedal
         {
             int currentAmmo = (int)args[0];
             int reserveAmmo = (int)args[1];
+            Ammo_Txt.text = currentAmmo + " / " + reserveAmmo;
         }
 
         private ButtonHelper _fireBtnHelper;

@@ -133,6 +133,7 @@ namespace BattleMedal.Tests
             Assert.True(RunUntil(() => player.PlayerWeaponActor.currentWeaponData.Id == primary));
             Assert.Equal(bullets, Ammo(player).BulletsLeft);
             Assert.Equal(clips, Ammo(player).ClipsLeft);
+            Assert.Equal($"{bullets} / {clips}", PlayerControllerManager.Instance.Ammo_Txt.text);
         }
 
         [Fact]
