@@ -46,11 +46,11 @@ namespace TelneMex.BattleMedal
                         continue;
                     }
                     Vector2 dir = r2d.transform.position - transform.position;
-                    // Flat 100 at a distance of 1 or less. Beyond that it is 15000/d⁴: d=3 gives
-                    // about 185, d=5 gives 24, d=7.5 gives about 4.7.
+                    // 15000/d⁴, never more than the 100 at the centre: 100 up to about 3.5 units,
+                    // then d=5 gives 24 and d=7.5 gives about 4.7.
                     float damage = 100f;
                     if (dir.magnitude > 1)
-                        damage = (1 / (dir.magnitude * dir.magnitude * dir.magnitude * dir.magnitude)) * 15000f;
+                        damage = Mathf.Min(damage, (1 / (dir.magnitude * dir.magnitude * dir.magnitude * dir.magnitude)) * 15000f);
 
 
                     bool isAbove = dir.y > 0;

@@ -76,12 +76,12 @@ namespace TelneMex.BattleMedal
                     }
                     else
                     {
-                        // Damage is 100 within one unit. Beyond that it is 15000 / d^4: d = 4
-                        // gives about 58.6 and d = 7.5 about 4.7.
+                        // Damage is 15000 / d^4, never more than the 100 at the centre: 100 up
+                        // to about 3.5 units, then d = 4 gives about 58.6 and d = 7.5 about 4.7.
                         float damege = 100f;
                         if (direction.magnitude > 1)
                         {
-                            damege = (1 / (direction.magnitude * direction.magnitude * direction.magnitude * direction.magnitude)) * 15000;
+                            damege = Mathf.Min(damege, (1 / (direction.magnitude * direction.magnitude * direction.magnitude * direction.magnitude)) * 15000);
                         }
                         bool reverse = direction.y > 0;
                         float x = direction.x;

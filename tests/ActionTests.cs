@@ -156,6 +156,15 @@ namespace BattleMedal.Tests
 
                 GameHost.Execute("key F 0.05");
                 Assert.Equal(0, Live<GrenadeActor>());
+
+                peer.Emit("battle_join", "{\"character\":101}");
+                Vector2 beside = (Vector2)player.transform.position + new Vector2(2.5f, 0f);
+                peer.Emit("player_controller", $"{{\"posX\":{beside.x},\"posY\":{beside.y},\"isMoving\":false,\"facingRight\":false,\"weaponAngle\":0,\"headAngle\":0}}");
+                Assert.True(RunUntil(() => OpponentsManager.Instance.opponentsInBattle.ContainsKey(peer.UserId)
+                    && Vector2.Distance(OpponentsManager.Instance.opponentsInBattle[peer.UserId].transform.position, beside) < 0.1f));
+                peer.Emit("player_grenade", "{\"spawnPos\":{\"posX\":0,\"posY\":0},\"angle\":0,\"throwForce\":0,\"isFacingRight\":false}");
+                Assert.True(RunUntil(() => Live<GrenadeActor>() == 1) && RunUntil(() => Live<GrenadeActor>() == 0));
+                Assert.Equal(100f, Damage(peer.WaitFor("damage_grenade", "dead_grenade")));
             }
         }
 

@@ -43,6 +43,14 @@ namespace BattleMedal.Tests
         }
 
         /// <summary>
+        /// The damage the server relayed in a damage_* or dead_* event.
+        /// </summary>
+        protected static float Damage(string data)
+        {
+            return System.Text.Json.JsonDocument.Parse(data).RootElement.GetProperty("data").GetProperty("exportGetDamageData").GetProperty("damage").GetSingle();
+        }
+
+        /// <summary>
         /// Puts the mouse on the screen point over this world position.
         /// </summary>
         protected static void AimAt(Vector2 world)

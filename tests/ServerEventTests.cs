@@ -99,14 +99,16 @@ namespace BattleMedal.Tests
             {
                 PlayerActor player = Join("barrel");
                 Transform barrel = GameHost.Find("Barrel").transform;
-                player.transform.position = barrel.position + new Vector3(-5f, 0.5f, 0f);
+                player.transform.position = barrel.position + new Vector3(-3f, 0.5f, 0f);
                 GameHost.Run(0.5f);
                 AimAt(barrel.position);
 
                 GameHost.Execute("mousebutton 0.2");
 
                 Assert.True(RunUntil(() => barrel == null, 3f));
-                Assert.Contains("\"affectedPlayerId\":\"u-barrel\"", peer.WaitFor("damage_grenade"));
+                string blast = peer.WaitFor("damage_grenade", "dead_grenade");
+                Assert.Contains("\"affectedPlayerId\":\"u-barrel\"", blast);
+                Assert.Equal(100f, Damage(blast));
             }
         }
 
