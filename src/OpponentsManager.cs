@@ -147,19 +147,17 @@ namespace TelneMex.BattleMedal
                 Spawn(item.Key, item.Value);
             }
 
-            // Set only after the loop, so an exception from a duplicate id leaves the manager
-            // closed to all later events.
             _isOpponentsInitialized = true;
         }
 
         /// <summary>
-        /// Not gated by CanIGoOn, so a join can spawn an opponent before initialization. If the
-        /// joined id is later in the initial roster, or is our own id, it is spawned twice or the
-        /// Add throws.
+        /// Dropped before initialization like every other event: a player who joined before the
+        /// roster was taken is in the roster, and spawning them here too would throw on its Add.
         /// </summary>
         private void OnOpponentJoined(object[] args)
         {
             var value = (ExportPlayerJoined)args[0];
+            if (!_isOpponentsInitialized) return;
             Spawn(value.playerId, value.player);
         }
 

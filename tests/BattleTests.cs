@@ -41,6 +41,28 @@ namespace BattleMedal.Tests
         }
 
         [Fact]
+        public void Enter_AnOpponentWhoJoinsBeforeTheRosterArrives_IsSpawnedOnceAndFollowed()
+        {
+            using (var peer = new Peer("early-peer"))
+            {
+                LogIn("early");
+                GameHost.Execute("click Battle_Btn");
+                while (Scene != "NewScene")
+                {
+                    GameHost.Run(GameHost.FrameTime);
+                }
+                GameHost.Run(GameHost.FrameTime);
+                peer.Emit("battle_join", "{\"character\":103}");
+                peer.WaitFor("battle_join_result");
+
+                Assert.True(RunUntil(() => BattleManager.Instance.currentGameStatus != null));
+                peer.Emit("player_controller", "{\"posX\":3,\"posY\":1,\"isMoving\":false,\"facingRight\":true,\"weaponAngle\":0,\"headAngle\":0}");
+                Assert.True(RunUntil(() => Vector2.Distance(OpponentsManager.Instance.opponentsInBattle[peer.UserId].transform.position, new Vector2(3f, 1f)) < 0.1f));
+                Assert.Single(Object.FindObjectsOfType<OpponentActor>(false));
+            }
+        }
+
+        [Fact]
         public void Join_SpawnsOurPlayerWithChosenCharacter_CameraAndControls()
         {
             using (var peer = new Peer("join-peer"))
