@@ -26,6 +26,7 @@ namespace TelneMex.BattleMedal
 
         private void Start() => Listen();
         private void Listen() => Singleton<SocketManager>.Instance.Subscribe(ManagerEvents.OnAttentionMessage, OnServerMessage);
+        private void OnDestroy() => Singleton<SocketManager>.Instance.Unsubscribe(ManagerEvents.OnAttentionMessage, OnServerMessage);
         private void OnServerMessage(object[] args)
         {
             string message = (string)args[0];

@@ -33,6 +33,10 @@ namespace TelneMex.BattleMedal
 		{
 			SocketManager.Instance.Subscribe (ManagerEvents.OnBonusMessage, OnBonusMessage);
 		}
+		void OnDestroy ()
+		{
+			SocketManager.Instance.Unsubscribe (ManagerEvents.OnBonusMessage, OnBonusMessage);
+		}
 		void OnBonusMessage(params object[] args)
 		{
 			SendInfoMessage singleInfo = new SendInfoMessage ();

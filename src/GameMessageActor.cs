@@ -33,6 +33,10 @@ namespace TelneMex.BattleMedal
 		{
 			SocketManager.Instance.Subscribe (ManagerEvents.OnGameMessage, OnServerMessage);
 		}
+		void OnDestroy ()
+		{
+			SocketManager.Instance.Unsubscribe (ManagerEvents.OnGameMessage, OnServerMessage);
+		}
 		void OnServerMessage(params object[] args)
 		{
 			// args[0] is cast straight to string, so any other payload type throws here.

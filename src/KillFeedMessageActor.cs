@@ -33,6 +33,10 @@ namespace TelneMex.BattleMedal
 		{
 			SocketManager.Instance.Subscribe (ManagerEvents.OnKillFeedMessage, OnKillFeed);
 		}
+		void OnDestroy ()
+		{
+			SocketManager.Instance.Unsubscribe (ManagerEvents.OnKillFeedMessage, OnKillFeed);
+		}
 		void OnKillFeed(params object[] args)
 		{
 			SendInfoMessage singleInfo = new SendInfoMessage ();

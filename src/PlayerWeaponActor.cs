@@ -122,6 +122,14 @@ namespace TelneMex.BattleMedal
             }
         }
 
+        /// <summary>
+        /// SocketManager outlives the battle scene, so the handlers are unbound with this object.
+        /// </summary>
+        private void OnDestroy()
+        {
+            Listen(false);
+        }
+
         public void CanFire(bool status)
         {
             canFire = status;

@@ -33,6 +33,10 @@ namespace TelneMex.BattleMedal
 		{
 			SocketManager.Instance.Subscribe (ManagerEvents.OnServerMessage, OnServerMessage);
 		}
+		void OnDestroy ()
+		{
+			SocketManager.Instance.Unsubscribe (ManagerEvents.OnServerMessage, OnServerMessage);
+		}
 		void OnServerMessage(params object[] args)
 		{
 			string message = (string)args [0];

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using BattleMedal.Host;
 using Cinemachine;
+using ManagerActorFramework;
 using TelneMex.BattleMedal;
+using TelneMex.BattleMedal.SocketIO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -91,6 +94,9 @@ namespace BattleMedal.Tests
                 GameHost.Execute("click Menu_Btn");
                 Assert.True(RunUntil(() => Scene == "Menu"));
                 Assert.Contains("u-leave", peer.WaitFor("opponent_leaved"));
+                var subscribers = (Dictionary<ManagerEvents, List<System.Action<object[]>>>)typeof(Manager<SocketManager>)
+                    .GetField("_subscribers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SocketManager.Instance);
+                Assert.Empty(subscribers.Values.SelectMany(list => list).Where(handler => handler.Target is Object owner && owner == null).Select(handler => handler.Target.GetType().Name));
 
                 GameHost.Execute("click Battle_Btn");
                 Assert.True(RunUntil(() => GameHost.Find("MainSpawn_Panel") != null));
