@@ -75,8 +75,6 @@ namespace TelneMex.BattleMedal
         /// </summary>
         private void Show_StandartPopup(params object[] args) // Title / Description / Ok Button Text / Ok Action
         {
-            currentPopupType = PopupType.Standart;
-
             var titleTxt = (string)args[0];
             var messageTxt = (string)args[1];
             var okBtnTxt = (string)args[2];
@@ -93,6 +91,7 @@ namespace TelneMex.BattleMedal
 
             // Clear
             Clear();
+            currentPopupType = PopupType.Standart;
 
             // Single Action
             OkAction = okAction;
@@ -110,8 +109,6 @@ namespace TelneMex.BattleMedal
         /// </summary>
         private void Show_OptionalPopup(params object[] args) // Title / Description / Yes Button Text / No Button Text / Yes Action / No Action
         {
-            currentPopupType = PopupType.Optional;
-
             var titleTxt = (string)args[0];
             var messageTxt = (string)args[1];
             var yesBtnTxt = (string)args[2];
@@ -127,12 +124,11 @@ namespace TelneMex.BattleMedal
 
             // Button Texts
             YesBtn_Txt.text = yesBtnTxt;
-            // Clear below also resets currentPopupType, so ClosePopup ignores any popup shown this
-            // way.
             NoBtn_Txt.text = noBtnTxt;
 
             // Clear
             Clear();
+            currentPopupType = PopupType.Optional;
 
             // Double Action
             YesAction = yesAction;
@@ -147,10 +143,11 @@ namespace TelneMex.BattleMedal
 
         /// <summary>
         /// Other systems track popup visibility through PopupStatus, which is pushed on both open
-        /// and close.
+        /// and close. Closing forgets the popup type, so ClosePopup has nothing left to close.
         /// </summary>
         private void ShowClose_Popup(bool status)
         {
+            if (!status) currentPopupType = null;
             Popup_Panel.SetActive(status);
             Push(ManagerEvents.PopupStatus, status);
         }
@@ -162,8 +159,8 @@ namespace TelneMex.BattleMedal
         }
 
         /// <summary>
-        /// Closes the popup as if the OK or No button was pressed. When no popup type is set,
-        /// nothing happens.
+        /// Closes the popup as if the OK or No button was pressed. When no popup is open, nothing
+        /// happens.
         /// </summary>
         private void ClosePopup(params object[] args)
         {
@@ -180,25 +177,24 @@ namespace TelneMex.BattleMedal
         }
 
         /// <summary>
-        /// The callback runs before the panel hides, so a callback that opens a new popup has it
-        /// hidden immediately.
+        /// The panel hides before the callback runs, so a callback may open a new popup.
         /// </summary>
         private void Ok_BtnClick()
         {
-            OkAction?.Invoke();
             ShowClose_Popup(false);
+            OkAction?.Invoke();
         }
 
         private void No_BtnClick()
         {
-            NoAction?.Invoke();
             ShowClose_Popup(false);
+            NoAction?.Invoke();
         }
 
         private void Yes_BtnClick()
         {
-            YesAction?.Invoke();
             ShowClose_Popup(false);
+            YesAction?.Invoke();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BattleMedal.Host;
 using TelneMex.BattleMedal;
@@ -27,6 +28,26 @@ namespace BattleMedal.Tests
             AudioSource music = SoundManager.Instance.GetComponent<AudioSource>();
             Assert.Same(AssetManager.Instance.SoundList.Home_Music, music.clip);
             Assert.True(music.loop);
+        }
+
+        [Fact]
+        public void Popups_CloseOnRequest_AndAPopupOpenedFromACallbackStaysOpen()
+        {
+            GameHost.Start(ServerFixture.Url, "popup");
+            PopupActor popup = Object.FindObjectsOfType<PopupActor>(false).Single();
+            var answers = new List<string>();
+            PopupManager.Instance.Show_StandartPopup("Saved", "Your costume is saved.", "Ok",
+                () => PopupManager.Instance.Show_OptionalPopup("Battle", "Join a battle?", () => answers.Add("yes"), noBtnClicked: () => answers.Add("no")));
+
+            PopupManager.Instance.ClosePopup();
+            Assert.True(popup.Popup_Panel.activeSelf && popup.DoubleButton_Panel.activeSelf);
+            Assert.True(PopupManager.Instance.IsActivePopup());
+
+            PopupManager.Instance.ClosePopup();
+            PopupManager.Instance.ClosePopup();
+            Assert.Equal(new[] { "no" }, answers);
+            Assert.False(popup.Popup_Panel.activeSelf);
+            Assert.False(PopupManager.Instance.IsActivePopup());
         }
 
         [Fact]
