@@ -67,8 +67,9 @@ namespace TelneMex.BattleMedal
 
         public void ShowLoadingBar(Action done, int maxStep, int currentStep = 0, bool closeAfterDone = true)
         {
-            // Starting a new load while one is running discards the old callback and progress.
-            if (_isLoading)
+            // Starting a new load while one is running, or after one whose tap was handled, discards
+            // the old callback, progress and tap state.
+            if (_isLoading || _isClicked)
             {
                 ResetProgress();
             }

@@ -28,6 +28,17 @@ namespace BattleMedal.Tests
             AudioSource music = SoundManager.Instance.GetComponent<AudioSource>();
             Assert.Same(AssetManager.Instance.SoundList.Home_Music, music.clip);
             Assert.True(music.loop);
+
+            int done = 0;
+            LoadingManager.Instance.ShowLoadingBar(() => done++, 1, 1);
+            GameHost.Run(1.2f);
+            Assert.NotNull(GameHost.Find("TapToScreen_Obj"));
+            GameHost.Execute("mousebutton 0.1");
+            LoadingManager.Instance.ShowLoadingBar(() => done++, 1, 1);
+            Assert.NotNull(GameHost.Find("LoadingBar_Obj"));
+            GameHost.Run(1.2f);
+            GameHost.Execute("mousebutton 0.1");
+            Assert.Equal(2, done);
         }
 
         [Fact]
