@@ -31,9 +31,8 @@ namespace TelneMex.BattleMedal
             gameObject.layer = LayerMask.NameToLayer("Characters");
             capsuleCollider2d.sharedMaterial = Normal_PhysicsMaterial2D;
 
-            // Body parts get their owner id and trigger collider only when there are at least two
-            // of them, so a single entry is skipped.
-            if (BodyPartActors.Length > 1)
+            // Every body part gets its owner id and trigger collider.
+            if (BodyPartActors.Length > 0)
             {
                 foreach (BodyPartActor part in BodyPartActors)
                 {
