@@ -330,16 +330,15 @@ namespace TelneMex.BattleMedal
             {
                 if (Vector2.Distance(nodeCheck.position, currentWaypoint) <= .15f)
                 {
-                    // Jumps when the next point is higher. The index check leaves the final point
-                    // out of both jump tests.
-                    if ((targetIndex + 1) < path.Length - 1 && currentWaypoint.y < path[targetIndex + 1].y)
+                    // Jumps when the next point, the final one included, is higher.
+                    if ((targetIndex + 1) < path.Length && currentWaypoint.y < path[targetIndex + 1].y)
                     {
                         Jump();
                     }
 
                     // Also jumps across a same-height gap: neighbouring points are taken to be 0.5
                     // apart, so any other horizontal step means a gap.
-                    if ((targetIndex + 1) < path.Length - 1 && Mathf.Abs(path[targetIndex + 1].x - currentWaypoint.x) != .5f && currentWaypoint.y == path[targetIndex + 1].y)
+                    if ((targetIndex + 1) < path.Length && Mathf.Abs(path[targetIndex + 1].x - currentWaypoint.x) != .5f && currentWaypoint.y == path[targetIndex + 1].y)
                     {
                         Jump();
                     }
