@@ -66,6 +66,12 @@ namespace TelneMex.BattleMedal
             _changeRequest = false;
 
             InitCurrentWeapon();
+
+            // Both weapons start full here; a weapon change keeps each one's ammo.
+            primaryWeaponInfo.BulletsLeft = primaryWeaponData.WeaponStatistic.BulletsPerClip;
+            primaryWeaponInfo.ClipsLeft = primaryWeaponData.WeaponStatistic.NumberOfClips;
+            secondaryWeaponInfo.BulletsLeft = secondaryWeaponData.WeaponStatistic.BulletsPerClip;
+            secondaryWeaponInfo.ClipsLeft = secondaryWeaponData.WeaponStatistic.NumberOfClips;
             Listen(true);
         }
 
@@ -93,22 +99,14 @@ namespace TelneMex.BattleMedal
         }
         
         /// <summary>
-        /// Each call reloads both weapons from AssetManager and rebuilds both ammo records with
-        /// full clips, then applies the selected one.
+        /// Each call reloads both weapons from AssetManager, then applies the selected one with the
+        /// ammo its slot kept.
         /// </summary>
         public void InitCurrentWeapon()
         {
             primaryWeaponData = Singleton<AssetManager>.Instance.Get_Weapon(primaryWeaponId).WeaponData;
 
-            primaryWeaponInfo = new WeaponInfo();
-            primaryWeaponInfo.BulletsLeft = primaryWeaponData.WeaponStatistic.BulletsPerClip;
-            primaryWeaponInfo.ClipsLeft = primaryWeaponData.WeaponStatistic.NumberOfClips;
-
             secondaryWeaponData = Singleton<AssetManager>.Instance.Get_Weapon(secondaryWeaponId).WeaponData;
-
-            secondaryWeaponInfo = new WeaponInfo();
-            secondaryWeaponInfo.BulletsLeft = secondaryWeaponData.WeaponStatistic.BulletsPerClip;
-            secondaryWeaponInfo.ClipsLeft = secondaryWeaponData.WeaponStatistic.NumberOfClips;
 
             currentWeaponData = isPrimaryWeapon ? primaryWeaponData : secondaryWeaponData;
             currentWeaponInfo = isPrimaryWeapon ? primaryWeaponInfo : secondaryWeaponInfo;
