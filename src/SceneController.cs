@@ -44,8 +44,9 @@ namespace TelneMex.BattleMedal
         // --------------------------------------------------------
         public void ChangeScene(Scenes nextScene, float waitTime = 0f)
         {
-            // Only one scene change may run at a time; any later request is logged and dropped.
-            if (_sceneChangeInProgress != null)
+            // Only one scene change may run at a time, from the fade-out on; any later request is
+            // logged and dropped.
+            if (_sceneChangeInProgress != null || _nextScene != Scenes.Null)
             {
                 Debug.LogError("Zaten bir sahne geçiş isteği var, ikinci istek reddedildi!");
                 return;
@@ -83,6 +84,7 @@ namespace TelneMex.BattleMedal
 
             _sceneChangeInProgress = null;
             Update_SceneData(_nextScene);
+            _nextScene = Scenes.Null;
         }
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
