@@ -185,9 +185,8 @@ namespace TelneMex.BattleMedal
                 }
 
                 _currentSpeed = _isMoving ? finalPlayerSpeed : 0f; // 0.8f eşiğini taşarsa currentSpeed playerSpeed'e eşitlenir, yoksa 0'a eşitlenir.
-                // A horizontal value of exactly 0 counts as left. This only matters when _isMoving
-                // is false, because the speed is then 0 anyway.
-                _currentSpeed *= (_joystick.Horizontal > 0f) ? 1f : -1f; // joystickin horizontalinin durumuna göre currentspeed buluyoruz.
+                // A horizontal value of exactly 0 gives no speed, even while _isMoving holds.
+                _currentSpeed *= (_joystick.Horizontal > 0f) ? 1f : (_joystick.Horizontal < 0f) ? -1f : 0f; // joystickin horizontalinin durumuna göre currentspeed buluyoruz.
 
                 Rb.velocity = new Vector2(_currentSpeed, Rb.velocity.y); //Player X ekseninde hareket ettiriyoruz.
 
