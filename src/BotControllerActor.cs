@@ -109,14 +109,14 @@ namespace TelneMex.BattleMedal
         private void FixedUpdate()
         {
             // Extra gravity is applied while rising as well as falling, so both halves of a jump
-            // are shortened.
+            // are shortened. In FixedUpdate, Time.deltaTime is the fixed physics step.
             if (Rb.velocity.y < 0)
             {
-                Rb.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier) * Time.smoothDeltaTime;
+                Rb.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier) * Time.deltaTime;
             }
             else if (Rb.velocity.y > 0)
             {
-                Rb.velocity += Vector2.up * Physics2D.gravity.y * (jumpMultiplier) * Time.smoothDeltaTime;
+                Rb.velocity += Vector2.up * Physics2D.gravity.y * (jumpMultiplier) * Time.deltaTime;
             }
 
             // Gravity shaping above still runs when the bot cannot move, so a dead or frozen bot

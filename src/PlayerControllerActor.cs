@@ -141,7 +141,8 @@ namespace TelneMex.BattleMedal
 
         /// <summary>
         /// Extra gravity is added on the way up and on the way down, so jumps rise and fall faster
-        /// than plain physics. It applies even while canMove is false.
+        /// than plain physics. It applies even while canMove is false. In FixedUpdate,
+        /// Time.deltaTime is the fixed physics step.
         /// </summary>
         private void FixedUpdate()
         {
@@ -149,11 +150,11 @@ namespace TelneMex.BattleMedal
             {
                 // gravity.y is negative, so this adds downward speed, e.g. -9.81 * 2.5 ≈ -24.5
                 // units/s per second.
-                Rb.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier) * Time.smoothDeltaTime;
+                Rb.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier) * Time.deltaTime;
             }
             else if (Rb.velocity.y > 0)
             {
-                Rb.velocity += Vector2.up * Physics2D.gravity.y * (jumpMultiplier) * Time.smoothDeltaTime;
+                Rb.velocity += Vector2.up * Physics2D.gravity.y * (jumpMultiplier) * Time.deltaTime;
             }
 
             if (!canMove)

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public static float time => (float)now;
         public static float deltaTime { get; internal set; }
-        public static float smoothDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 

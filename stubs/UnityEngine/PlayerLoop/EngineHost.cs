@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static void Tick(float deltaTime)
         {
-            Time.deltaTime = Time.smoothDeltaTime = deltaTime;
+            Time.deltaTime = deltaTime;
             Time.now += deltaTime;
             Time.frameCount++;
             _behaviours.RemoveAll(b => b.destroyed);
@@ -618,7 +618,7 @@ namespace UnityEngine
             MousePosition = Vector3.zero;
             Time.now = 0.0;
             Time.frameCount = 0;
-            Time.deltaTime = Time.smoothDeltaTime = 0f;
+            Time.deltaTime = 0f;
             Time.fixedDeltaTime = 0.02f;
             Application.targetFrameRate = -1;
             lock (Log)
