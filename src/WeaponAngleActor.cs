@@ -48,7 +48,7 @@ namespace TelneMex.BattleMedal
 
         private void Change_WeaponAngle()
         {
-            Quaternion rotation = Quaternion.Euler(WeaponObj.localRotation.x, WeaponObj.localRotation.y, _selectedWeaponAngle);
+            Quaternion rotation = Quaternion.Euler(WeaponObj.localRotation.eulerAngles.x, WeaponObj.localRotation.eulerAngles.y, _selectedWeaponAngle);
             WeaponObj.localRotation = rotation;
         }
         
