@@ -33,6 +33,7 @@ namespace TelneMex.BattleMedal
 		{
 			InitComponents ();
 
+			Listen (false);
 			Listen (true);
 
 			CharacterManager.Setup (playerData);
@@ -53,6 +54,10 @@ namespace TelneMex.BattleMedal
 			{
 				PlayerManager.Instance.Unsubscribe (ManagerEvents.TakeAbility_MedkitBox, TakeAbility_MedkitBox);
 			}
+		}
+		void OnDestroy ()
+		{
+			Listen (false);
 		}
 		void TakeAbility_MedkitBox(params object[] args)
 		{

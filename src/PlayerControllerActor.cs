@@ -100,8 +100,8 @@ namespace TelneMex.BattleMedal
         private CharacterManager _characterManager;
 
         /// <summary>
-        /// Call once per character. Each call subscribes the handlers again, and nothing in this
-        /// class calls Listen(false).
+        /// Called once per character. The handlers are bound once, however often it runs, and are
+        /// unbound when this object is destroyed.
         /// </summary>
         public void Setup(CharacterManager characterManager)
         {
@@ -115,6 +115,7 @@ namespace TelneMex.BattleMedal
             // Both modifiers are zero here, so this starts at playerSpeed.
             finalPlayerSpeed = playerSpeed - _decreasePlayerSpeed + _increasePlayerSpeed;
             _isInit = true;
+            Listen(false);
             Listen(true);
         }
 
@@ -132,6 +133,11 @@ namespace TelneMex.BattleMedal
                 Singleton<PlayerManager>.Instance.Unsubscribe(ManagerEvents.PlayerKnockback, PlayerKnockback);
                 Singleton<PlayerManager>.Instance.Unsubscribe(ManagerEvents.TakeAbility_EnergyDrink, TakeAbility_EnergyDrink);
             }
+        }
+
+        private void OnDestroy()
+        {
+            Listen(false);
         }
 
         public void CanMove(bool status)
