@@ -50,11 +50,10 @@ namespace BattleMedal.Tests
             {
                 LogIn("early");
                 GameHost.Execute("click Battle_Btn");
-                while (Scene != "NewScene")
+                for (int frame = 0; Scene != "NewScene" && frame < 300; frame++)
                 {
                     GameHost.Run(GameHost.FrameTime);
                 }
-                GameHost.Run(GameHost.FrameTime);
                 peer.Emit("battle_join", "{\"character\":103}");
                 peer.WaitFor("battle_join_result");
 
