@@ -156,11 +156,11 @@ namespace TelneMex.BattleMedal
         {
             Bullet newBullet = new Bullet();
 
-            float weaponAccurancy = currentWeaponData.WeaponStatistic.Accuracy;
+            float weaponAccuracy = currentWeaponData.WeaponStatistic.Accuracy;
 
             float angle = BulletSpawnPoint.eulerAngles.z;
 
-            angle = Random.Range(angle - weaponAccurancy, angle + weaponAccurancy + 0.1f);
+            angle = Random.Range(angle - weaponAccuracy, angle + weaponAccuracy + 0.1f);
 
             newBullet.angle = angle;
 

@@ -134,12 +134,12 @@ namespace TelneMex.BattleMedal
         {
             // Without a shell prefab, no shell is spawned.
             if (_shellPrefab == null) return;
-            GameObject spawnedSHell = Instantiate(_shellPrefab, spawnPos, rot);
-            spawnedSHell.name = "_shell";
-            SetDirection(spawnedSHell, isFacingRight);
-            ShellActor shellActor = spawnedSHell.GetComponent<ShellActor>();
+            GameObject spawnedShell = Instantiate(_shellPrefab, spawnPos, rot);
+            spawnedShell.name = "_shell";
+            SetDirection(spawnedShell, isFacingRight);
+            ShellActor shellActor = spawnedShell.GetComponent<ShellActor>();
             shellActor.InitShell(weaponType);
-            Rigidbody2D shellRg = spawnedSHell.GetComponent<Rigidbody2D>();
+            Rigidbody2D shellRg = spawnedShell.GetComponent<Rigidbody2D>();
             // The push direction comes from the angle alone; facing only mirrors the sprite
             // through its scale.
             shellRg.AddForce(GetDirection(angle) * force);

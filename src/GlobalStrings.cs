@@ -27,7 +27,7 @@ public static class WeaponAndHeadAngles
     public const int MinHeadAngle = -40;
     public const int MaxHeadAngle = 40;
 
-    public const int MinWeapondAngle = 30;
+    public const int MinWeaponAngle = 30;
     public const int MaxWeaponAngle = 130;
 
     public const int DefaultAnglePistol = -80;

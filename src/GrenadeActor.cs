@@ -78,10 +78,10 @@ namespace TelneMex.BattleMedal
                     {
                         // Damage is 15000 / d^4, never more than the 100 at the centre: 100 up
                         // to about 3.5 units, then d = 4 gives about 58.6 and d = 7.5 about 4.7.
-                        float damege = 100f;
+                        float damage = 100f;
                         if (direction.magnitude > 1)
                         {
-                            damege = Mathf.Min(damege, (1 / (direction.magnitude * direction.magnitude * direction.magnitude * direction.magnitude)) * 15000);
+                            damage = Mathf.Min(damage, (1 / (direction.magnitude * direction.magnitude * direction.magnitude * direction.magnitude)) * 15000);
                         }
                         bool reverse = direction.y > 0;
                         float x = direction.x;
@@ -115,7 +115,7 @@ namespace TelneMex.BattleMedal
                         direction = new Vector2(y, distanceY);                      
 
                         itemRg.AddForce(direction * 1000, ForceMode2D.Force);
-                        list.Add(itemRg, damege);
+                        list.Add(itemRg, damage);
                     }                    
                 }
             }

@@ -79,7 +79,7 @@ namespace TelneMex.BattleMedal
                 }
             }
         }
-        private void ShowPlayer(int order, string nickkname, int score, bool isOurPlayer = false)
+        private void ShowPlayer(int order, string nickname, int score, bool isOurPlayer = false)
         {
             // The special item prefab is used only for the local player ranked below the top five.
             var newPlayerItemObj = (isOurPlayer && order > 5) ? Instantiate(LeaderboardPlayerSpecialItem_Obj, LeaderboardPlayerItem_SpawnPoint.position, Quaternion.identity) : Instantiate(LeaderboardPlayerItem_Obj, LeaderboardPlayerItem_SpawnPoint.position, Quaternion.identity);
@@ -88,7 +88,7 @@ namespace TelneMex.BattleMedal
             Color newColor = isOurPlayer ? OurPlayerColor : OpponentColor;
             LeaderboardPlayer_Item _item = newPlayerItemObj.GetComponent<LeaderboardPlayer_Item>();
             _item.InitItem(order.ToString(),
-                            nickkname,
+                            nickname,
                             score.ToString(),
                             newColor);
         }

@@ -80,7 +80,7 @@ namespace TelneMex.BattleMedal
                 Singleton<SocketManager>.Instance.Subscribe(ManagerEvents.OnDeadMetro, OnDeadMetro);
                 Singleton<SocketManager>.Instance.Subscribe(ManagerEvents.OnDeadSewer, OnDeadSewer);
 
-                // Unity Evets
+                // Unity Events
                 SceneManager.activeSceneChanged += ChangedActiveScene;
             }
             else
@@ -109,7 +109,7 @@ namespace TelneMex.BattleMedal
                 Singleton<SocketManager>.Instance.Unsubscribe(ManagerEvents.OnDeadMetro, OnDeadMetro);
                 Singleton<SocketManager>.Instance.Unsubscribe(ManagerEvents.OnDeadSewer, OnDeadSewer);
 
-                // Unity Evets
+                // Unity Events
                 SceneManager.activeSceneChanged -= ChangedActiveScene;
             }
         }

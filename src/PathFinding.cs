@@ -12,7 +12,7 @@ namespace TelneMex.BattleMedal
         public Grid grid;
         bool started = false;
         bool onJump = false;
-        List<Node> pathhhh;
+        List<Node> expandedNodes;
         List<Node> komsular;
         public bool displayGridGismos;
 
@@ -53,7 +53,7 @@ namespace TelneMex.BattleMedal
             // moved, so it must already be Ground.
             targetNode = FindGroundNode(targetNode);
 
-            pathhhh = new List<Node>();
+            expandedNodes = new List<Node>();
             komsular = new List<Node>();
 
             if (startNode.nodeType == NodeType.Ground && targetNode.nodeType == NodeType.Ground)
@@ -77,7 +77,7 @@ namespace TelneMex.BattleMedal
                     }
 
                     // Expanded nodes and every neighbour seen are recorded for display by Spawn.
-                    pathhhh.Add(node);
+                    expandedNodes.Add(node);
 
                     foreach (Node neighbour in grid.GetNeighbours(node))
                     {
@@ -197,7 +197,7 @@ namespace TelneMex.BattleMedal
 
             yield return new WaitForSeconds(5);
 
-            list = pathhhh;
+            list = expandedNodes;
             list2 = komsular;
 
             foreach (Node n in list2)
@@ -211,7 +211,7 @@ namespace TelneMex.BattleMedal
 
             foreach (Node n in list)
             {
-                GameObject uiNodeOjb =
+                GameObject uiNodeObj =
                     Instantiate(uiNode,
                     new Vector3(n.worldPosX, n.worldPosY, -3),
                     Quaternion.identity);

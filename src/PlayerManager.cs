@@ -62,7 +62,7 @@ namespace TelneMex.BattleMedal
                 Singleton<SocketManager>.Instance.Subscribe(ManagerEvents.OnDropLoot, OnDropLoot);
                 Singleton<SocketManager>.Instance.Subscribe(ManagerEvents.OnTakeLoot, OnTakeLoot);
 
-                // Unity Evets
+                // Unity Events
                 SceneManager.activeSceneChanged += ChangedActiveScene;
             }
             else
@@ -83,7 +83,7 @@ namespace TelneMex.BattleMedal
                 Singleton<SocketManager>.Instance.Unsubscribe(ManagerEvents.OnDropLoot, OnDropLoot);
                 Singleton<SocketManager>.Instance.Unsubscribe(ManagerEvents.OnTakeLoot, OnTakeLoot);
 
-                // Unity Evets
+                // Unity Events
                 SceneManager.activeSceneChanged -= ChangedActiveScene;
             }
         }

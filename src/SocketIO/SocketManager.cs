@@ -109,7 +109,7 @@ namespace TelneMex.BattleMedal.SocketIO
             }
             else
             {
-                Debug.Log("* ISocketSubsribe not found!");
+                Debug.Log("* ISocketSubscribe not found!");
             }
         }
 
