@@ -200,7 +200,7 @@ namespace TelneMex.BattleMedal
 
             _characterManager.CharacterWeaponActor.SpawnBullets(_bullets, Singleton<UserManager>.Instance.userId, currentBulletData, _characterManager.isFacingRight, BulletSpawnPoint);
 
-            float shellAngle = GetRandomShellAngle();
+            float shellAngle = GetShellAngle();
                        
             _characterManager.CharacterWeaponActor.SpawnShell(ShellSpawnPoint.position, ShellSpawnPoint.rotation, currentWeaponType, shellAngle, currentWeaponData.WeaponStatistic.ShellAddForce, GetShellTorque(currentWeaponData.WeaponStatistic.ShellTorque), _characterManager.isFacingRight);
 
@@ -215,9 +215,9 @@ namespace TelneMex.BattleMedal
             Push(ManagerEvents.PlayerKnockback, new object[] { currentWeaponData.WeaponStatistic.KnockbackForce, currentWeaponData.WeaponStatistic.RateOfFire });
         }
 
-        float GetRandomShellAngle()
+        float GetShellAngle()
         {
-            // Fixed angles despite the name: 135 degrees facing right, 45 facing left.
+            // Fixed angles: 135 degrees facing right, 45 facing left.
             return _characterManager.isFacingRight ? 135 : 45;
         }
 

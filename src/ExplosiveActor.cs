@@ -18,11 +18,11 @@ namespace TelneMex.BattleMedal
             // Only these two tags set it off. Any other collision is ignored.
             if (obj.gameObject.tag == "Bullet" || obj.gameObject.tag == "Grenade")
             {
-                GrenadeDestroyProcess();
+                ExplosiveDestroyProcess();
             }
         }
 
-        void GrenadeDestroyProcess()
+        void ExplosiveDestroyProcess()
         {
 
             if (inProcess)

@@ -156,13 +156,12 @@ namespace TelneMex.BattleMedal
 
             // Arrange Spawn Points of Bullet and Shell
             PosData bulletSpawnPos = currentWeaponData.Positions.Bullet_SpawnPos;
-            // This local Vector2 hides the component's transform property inside this method.
-            Vector2 transform = new Vector2(bulletSpawnPos.posX, bulletSpawnPos.posY);
-            BulletSpawnPoint.transform.localPosition = transform;
+            Vector2 localPosition = new Vector2(bulletSpawnPos.posX, bulletSpawnPos.posY);
+            BulletSpawnPoint.transform.localPosition = localPosition;
 
             PosData shellSpawnPos = currentWeaponData.Positions.Shell_SpawnPos;
-            transform = new Vector2(shellSpawnPos.posX, shellSpawnPos.posY);
-            ShellSpawnPoint.transform.localPosition = transform;
+            localPosition = new Vector2(shellSpawnPos.posX, shellSpawnPos.posY);
+            ShellSpawnPoint.transform.localPosition = localPosition;
 
             _characterManager.WeaponAngleActor.Setup(currentWeaponData.WeaponType);
 
@@ -234,7 +233,7 @@ namespace TelneMex.BattleMedal
             List<Bullet> bullets = GetBulletList();
             _characterManager.CharacterWeaponActor.SpawnBullets(bullets, Singleton<UserManager>.Instance.userId, currentBulletData, _characterManager.isFacingRight, BulletSpawnPoint);
 
-            float shellAngle = GetRandomShellAngle();
+            float shellAngle = GetShellAngle();
             _characterManager.CharacterWeaponActor.SpawnShell(ShellSpawnPoint.position, ShellSpawnPoint.rotation, currentWeaponType, shellAngle, currentWeaponData.WeaponStatistic.ShellAddForce, GetShellTorque(currentWeaponData.WeaponStatistic.ShellTorque), _characterManager.isFacingRight);
 
             PosData shellSpawnPos = new PosData();
@@ -250,10 +249,9 @@ namespace TelneMex.BattleMedal
             Push(ManagerEvents.UpdateUi_AmmoInfo, currentWeaponInfo.BulletsLeft, currentWeaponInfo.ClipsLeft);
         }
 
-        private float GetRandomShellAngle()
+        private float GetShellAngle()
         {
-            // Despite its name, this returns a fixed angle: 135° when facing right and 45° when
-            // facing left.
+            // A fixed angle: 135° when facing right and 45° when facing left.
             return _characterManager.isFacingRight ? 135 : 45;
         }
 
