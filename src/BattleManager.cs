@@ -89,9 +89,7 @@ namespace TelneMex.BattleMedal
 
         void GetGameStatusSuccess(params object[] args)
         {
-            currentGameStatus = new GameStatus();
-            // Overwrites the object created just above; args[0] must be a GameStatus or the cast
-            // throws.
+            // args[0] must be a GameStatus or the cast throws.
             currentGameStatus = (GameStatus)args[0];
 
             // The trailing true marks a full leaderboard load; live updates pass false.
@@ -136,8 +134,7 @@ namespace TelneMex.BattleMedal
             // currentGameStatus would still be unset.
             if (!_isBattleInitialized) return;
 
-            ExportScoreData updateScoreData = new ExportScoreData();
-            updateScoreData = (ExportScoreData)args[0];
+            ExportScoreData updateScoreData = (ExportScoreData)args[0];
 
             // Upsert: an existing userId has its entry replaced, and a new one is added.
             if (currentGameStatus.dailyLeaderboard.ContainsKey(updateScoreData.userId))

@@ -39,9 +39,7 @@ namespace TelneMex.BattleMedal
 		}
 		void OnBonusMessage(params object[] args)
 		{
-			SendInfoMessage singleInfo = new SendInfoMessage ();
-
-			singleInfo = (SendInfoMessage)args [0];
+			SendInfoMessage singleInfo = (SendInfoMessage)args [0];
 			// The event is broadcast to every client, so only messages whose ownerId matches this
 			// user are shown.
 			if (singleInfo.ownerId != UserManager.Instance.userId)

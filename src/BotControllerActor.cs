@@ -219,7 +219,7 @@ namespace TelneMex.BattleMedal
         private void Update_IsGrounded()
         {
             // Ground is a line cast from the bot to GroundCheck against the Ground layer only.
-            _grounded = (bool)Physics2D.Linecast(transform.position, GroundCheck.position, 1 << LayerMask.NameToLayer("Ground"));
+            _grounded = Physics2D.Linecast(transform.position, GroundCheck.position, 1 << LayerMask.NameToLayer("Ground"));
             _characterManager.CharacterAnimActor.SetBool(AnimatorEvents.AnimGround, _grounded);
         }
 

@@ -68,7 +68,7 @@ namespace TelneMex.BattleMedal
             // continues smoothly from where the bar is.
             _startValue = Healthbar_Img.fillAmount;
             // Example: health 40 gives a fill of 0.4.
-            _destinationValue = (float)CurrentHealth / 100;
+            _destinationValue = CurrentHealth / 100;
             _currentProgress = 0;
             _isValueChanged = true;
         }

@@ -67,7 +67,7 @@ namespace TelneMex.BattleMedal
 
                     // The offset is not normalized, so bodies further away inside the radius get a
                     // larger push.
-                    Vector2 direction = (Vector2)(itemRg.transform.position - transform.position);
+                    Vector2 direction = itemRg.transform.position - transform.position;
 
                     if (itemRg.gameObject.tag != "Player")
                     {

@@ -39,9 +39,7 @@ namespace TelneMex.BattleMedal
 		}
 		void OnKillFeed(params object[] args)
 		{
-			SendInfoMessage singleInfo = new SendInfoMessage ();
-
-			singleInfo = (SendInfoMessage)args [0];
+			SendInfoMessage singleInfo = (SendInfoMessage)args [0];
 			// Kill-feed events arrive for every player; any whose ownerId is not this user are
 			// dropped.
 			if (singleInfo.ownerId != UserManager.Instance.userId)

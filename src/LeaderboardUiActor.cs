@@ -44,8 +44,7 @@ namespace TelneMex.BattleMedal
             if (showStatus)
                 LeaderboardPanel_Anim.SetTrigger(AnimatorEvents.AnimShow);
 
-            Dictionary<string, Leaderboard_PlayerData> _players = new Dictionary<string, Leaderboard_PlayerData>();
-            _players = (Dictionary<string, Leaderboard_PlayerData>)args[0];
+            Dictionary<string, Leaderboard_PlayerData> _players = (Dictionary<string, Leaderboard_PlayerData>)args[0];
 
             // An empty map returns here and leaves the previous rows on screen.
             if (_players.Count < 1) return;

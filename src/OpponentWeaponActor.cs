@@ -40,7 +40,6 @@ namespace TelneMex.BattleMedal
 		/// </summary>
 		public void Setup(CharacterManager characterManager, bool isPrimaryWeapon, Character character)
 		{
-			_characterManager = new CharacterManager();
 			_characterManager = characterManager;
 
 			this.isPrimaryWeapon = isPrimaryWeapon;

@@ -136,8 +136,7 @@ namespace TelneMex.BattleMedal
         /// </summary>
         public void SpawnOpponentsInBattle(object[] args)
         {
-            Dictionary<string, PlayerData> opponents = new Dictionary<string, PlayerData>();
-            opponents = (Dictionary<string, PlayerData>)args[0];
+            Dictionary<string, PlayerData> opponents = (Dictionary<string, PlayerData>)args[0];
 
             foreach (var item in opponents)
             {
@@ -217,8 +216,7 @@ namespace TelneMex.BattleMedal
         /// </summary>
         private void OnDamageBullet(object[] args)
         {
-            var datas = new ExportBulletDamageData();
-            datas = (ExportBulletDamageData)args[0];
+            var datas = (ExportBulletDamageData)args[0];
 
             if (!CanIGoOn(datas.exportGetDamageData.affectedPlayerId)) return;
 
@@ -227,8 +225,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadBullet(object[] args)
         {
-            var datas = new ExportBulletDamageData();
-            datas = (ExportBulletDamageData)args[0];
+            var datas = (ExportBulletDamageData)args[0];
 
             if (!CanIGoOn(datas.exportGetDamageData.affectedPlayerId)) return;
 
@@ -238,8 +235,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDamageGrenade(object[] args)
         {
-            var data = new ExportGrenadeDamageData();
-            data = (ExportGrenadeDamageData)args[0];
+            var data = (ExportGrenadeDamageData)args[0];
 
             if (!CanIGoOn(data.exportGetDamageData.affectedPlayerId)) return;
 
@@ -248,8 +244,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadGrenade(object[] args)
         {
-            var data = new ExportGrenadeDamageData();
-            data = (ExportGrenadeDamageData)args[0];
+            var data = (ExportGrenadeDamageData)args[0];
 
             if (!CanIGoOn(data.exportGetDamageData.affectedPlayerId)) return;
 
@@ -261,8 +256,7 @@ namespace TelneMex.BattleMedal
         /// </summary>
         private void OnDeadMetro(object[] args)
         {
-            var data = new ExportDeadMetroData();
-            data = (ExportDeadMetroData)args[0];
+            var data = (ExportDeadMetroData)args[0];
 
             if (!CanIGoOn(data.exportGetDamageData.affectedPlayerId)) return;
 
@@ -271,8 +265,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadSewer(object[] args)
         {
-            var data = new ExportDeadSewerData();
-            data = (ExportDeadSewerData)args[0];
+            var data = (ExportDeadSewerData)args[0];
 
             if (!CanIGoOn(data.exportGetDamageData.affectedPlayerId)) return;
 
@@ -281,8 +274,7 @@ namespace TelneMex.BattleMedal
 
         private void OnRespawn(object[] args)
         {
-            var data = new ExportPlayerRespawn();
-            data = (ExportPlayerRespawn)args[0];
+            var data = (ExportPlayerRespawn)args[0];
 
             if (!CanIGoOn(data.playerId)) return;
 
@@ -291,8 +283,7 @@ namespace TelneMex.BattleMedal
 
         private void OnOpponentWeaponChanged(object[] args)
         {
-            var data = new ExportWeaponChange();
-            data = (ExportWeaponChange)args[0];
+            var data = (ExportWeaponChange)args[0];
 
             if (!CanIGoOn(data.playerId)) return;
 
@@ -314,8 +305,7 @@ namespace TelneMex.BattleMedal
         /// </summary>
         private void OnDropAbility(object[] args)
         {
-            var data = new ExportDropAbilityData();
-            data = (ExportDropAbilityData)args[0];
+            var data = (ExportDropAbilityData)args[0];
 
             if (!CanIGoOn(data.abilityItem.ownerId)) return;
 
@@ -324,8 +314,7 @@ namespace TelneMex.BattleMedal
 
         private void OnTakeAbility(object[] args)
         {
-            var data = new ExportTakeAbilityData();
-            data = (ExportTakeAbilityData)args[0];
+            var data = (ExportTakeAbilityData)args[0];
 
             if (!CanIGoOn(data.affectedPlayerId)) return;
 
@@ -334,8 +323,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDropLoot(object[] args)
         {
-            var data = new ExportDeadLootData();
-            data = (ExportDeadLootData)args[0];
+            var data = (ExportDeadLootData)args[0];
 
             if (!CanIGoOn(data.ownerId)) return;
 
@@ -344,8 +332,7 @@ namespace TelneMex.BattleMedal
 
         private void OnTakeLoot(object[] args)
         {
-            var data = new ExportTakeLootData();
-            data = (ExportTakeLootData)args[0];
+            var data = (ExportTakeLootData)args[0];
 
             if (!CanIGoOn(data.ownerId)) return;
         }

@@ -210,9 +210,7 @@ namespace TelneMex.BattleMedal
             }
             else
             {
-                float horizontal = 0f;
-
-                horizontal = Input.GetAxis("Horizontal");
+                float horizontal = Input.GetAxis("Horizontal");
                 // Any nonzero axis value counts as moving. The axis is smoothed, so this stays
                 // true for a short time after the key is released.
                 _isMoving = horizontal > 0f || horizontal < 0f ? true : false;

@@ -147,8 +147,7 @@ namespace TelneMex.BattleMedal
 
         private void OnRespawn(object[] args)
         {
-            var data = new ExportPlayerRespawn();
-            data = (ExportPlayerRespawn)args[0];
+            var data = (ExportPlayerRespawn)args[0];
 
             // Respawn reuses the existing actor, so SpawnOurPlayer must have run first; otherwise
             // playerActor is null in Spawn.
@@ -160,8 +159,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDamageBullet(object[] args)
         {
-            var datas = new ExportBulletDamageData();
-            datas = (ExportBulletDamageData)args[0];
+            var datas = (ExportBulletDamageData)args[0];
 
             if (datas.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -171,8 +169,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadBullet(object[] args)
         {
-            var datas = new ExportBulletDamageData();
-            datas = (ExportBulletDamageData)args[0];
+            var datas = (ExportBulletDamageData)args[0];
 
             if (datas.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -182,8 +179,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDamageGrenade(object[] args)
         {
-            var data = new ExportGrenadeDamageData();
-            data = (ExportGrenadeDamageData)args[0];
+            var data = (ExportGrenadeDamageData)args[0];
 
             if (data.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -193,8 +189,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadGrenade(object[] args)
         {
-            var data = new ExportGrenadeDamageData();
-            data = (ExportGrenadeDamageData)args[0];
+            var data = (ExportGrenadeDamageData)args[0];
 
             if (data.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -204,8 +199,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadMetro(object[] args)
         {
-            var data = new ExportDeadMetroData();
-            data = (ExportDeadMetroData)args[0];
+            var data = (ExportDeadMetroData)args[0];
 
             if (data.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -215,8 +209,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDeadSewer(object[] args)
         {
-            var data = new ExportDeadSewerData();
-            data = (ExportDeadSewerData)args[0];
+            var data = (ExportDeadSewerData)args[0];
 
             if (data.exportGetDamageData.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -237,8 +230,7 @@ namespace TelneMex.BattleMedal
 
         private void OnTakeAbility(object[] args)
         {
-            var data = new ExportTakeAbilityData();
-            data = (ExportTakeAbilityData)args[0];
+            var data = (ExportTakeAbilityData)args[0];
 
             if (data.affectedPlayerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -253,8 +245,7 @@ namespace TelneMex.BattleMedal
 
         private void OnDropLoot(object[] args)
         {
-            var data = new ExportDeadLootData();
-            data = (ExportDeadLootData)args[0];
+            var data = (ExportDeadLootData)args[0];
 
             if (data.ownerId != Singleton<UserManager>.Instance.userId)
                 return;
@@ -264,8 +255,7 @@ namespace TelneMex.BattleMedal
 
         private void OnTakeLoot(object[] args)
         {
-            var data = new ExportTakeLootData();
-            data = (ExportTakeLootData)args[0];
+            var data = (ExportTakeLootData)args[0];
 
             if (data.ownerId != Singleton<UserManager>.Instance.userId)
                 return;

@@ -77,7 +77,6 @@ namespace TelneMex.BattleMedal
         public void Setup(CharacterManager characterManager, bool isPrimaryWeapon, Character character)
         {
             cinemachineImpulse = GetComponent<CinemachineImpulseSource>();
-            _characterManager = new CharacterManager();
             _characterManager = characterManager;
             this.isPrimaryWeapon = isPrimaryWeapon;
             primaryWeaponId = Singleton<AssetManager>.Instance.Get_Character(character).CharacterData.PrimaryWeaponId;
@@ -329,9 +328,7 @@ namespace TelneMex.BattleMedal
         private void PlayerWeaponChangeSuccess(params object[] args)
         {
             _changeRequest = false;
-            var _isPrimaryWeapon = (bool)args[0];
-
-            var isPrimaryWeapon = _isPrimaryWeapon;
+            var isPrimaryWeapon = (bool)args[0];
             //Assign old runtime weapon info into old info
             if (this.isPrimaryWeapon)
             {
