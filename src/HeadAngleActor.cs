@@ -16,7 +16,7 @@ namespace TelneMex.BattleMedal
         public float JoystickHeadAngle(float joystickVertical)
         {
             float angle = joystickVertical * 25;
-            angle = Mathf.Clamp(angle, -40, +40);
+            angle = Mathf.Clamp(angle, WeaponAndHeadAngles.MinHeadAngle, WeaponAndHeadAngles.MaxHeadAngle);
             Quaternion quaternion = Quaternion.Euler(0f, 0f, angle);
             HeadObj.localRotation = quaternion;
             return angle;
@@ -28,7 +28,7 @@ namespace TelneMex.BattleMedal
             // most about ±39.3 before the clamp.
             float direction = Mathf.Atan(mousePoint.y - HeadObj.position.y);
             float angle = direction * 25;
-            angle = Mathf.Clamp(angle, -40, +40);
+            angle = Mathf.Clamp(angle, WeaponAndHeadAngles.MinHeadAngle, WeaponAndHeadAngles.MaxHeadAngle);
             Quaternion quaternion = Quaternion.Euler(0f, 0f, angle);
             HeadObj.localRotation = quaternion;
 

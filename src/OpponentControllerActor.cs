@@ -82,7 +82,7 @@ namespace TelneMex.BattleMedal
 		/// <summary>
 		/// Time expected between network updates; the blend reaches the target after this long.
 		/// </summary>
-		float _timePerUpdate = .03f;
+		float _timePerUpdate = GlobalStrings.timePerUpdateController;
 
 		void FixedUpdate ()
 		{

@@ -250,7 +250,7 @@ namespace TelneMex.BattleMedal
             if (Time.time > _nextSendControllerData)
             {
                 SendControllerData();
-                _nextSendControllerData = Time.time + 0.03f;
+                _nextSendControllerData = Time.time + GlobalStrings.timePerUpdateController;
             }
 
             #endregion Send Player Controller Data

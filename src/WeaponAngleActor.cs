@@ -27,19 +27,19 @@ namespace TelneMex.BattleMedal
                 case WeaponType.Pistol:
                     // The pistol's base angle differs from the other types; types with no case
                     // here keep the previous angle.
-                    _selectedWeaponAngle = -80f;
+                    _selectedWeaponAngle = WeaponAndHeadAngles.DefaultAnglePistol;
                     break;
                 case WeaponType.Shotgun:
-                    _selectedWeaponAngle = -40f;
+                    _selectedWeaponAngle = WeaponAndHeadAngles.DefaultAngleShotgun;
                     break;
                 case WeaponType.Smg:
-                    _selectedWeaponAngle = -40f;
+                    _selectedWeaponAngle = WeaponAndHeadAngles.DefaultAngleSmg;
                     break;
                 case WeaponType.Lmg:
-                    _selectedWeaponAngle = -40f;
+                    _selectedWeaponAngle = WeaponAndHeadAngles.DefaultAngleLmg;
                     break;
                 case WeaponType.Sniper:
-                    _selectedWeaponAngle = -40f;
+                    _selectedWeaponAngle = WeaponAndHeadAngles.DefaultAngleSniper;
                     break;
             }
             
@@ -60,7 +60,7 @@ namespace TelneMex.BattleMedal
         {
             float angle = (joystickVertical * 25.0f) + (_selectedWeaponAngle * -1);
             // Aim is always kept between 30 and 130 degrees about z.
-            angle = Mathf.Clamp(angle, 030.0f, 130.0f);
+            angle = Mathf.Clamp(angle, WeaponAndHeadAngles.MinWeaponAngle, WeaponAndHeadAngles.MaxWeaponAngle);
             Quaternion rotation = Quaternion.Euler(0f, 0f, angle);
             RightHandObj.localRotation = rotation;
             
@@ -74,7 +74,7 @@ namespace TelneMex.BattleMedal
             // angle by at most about ±39 degrees before the clamp.
             float mouseWA = Mathf.Atan(mousePosition.y - BulletSpawnObj.position.y);
             float angle = (mouseWA * 25.0f) + (_selectedWeaponAngle * -1);
-            angle = Mathf.Clamp(angle, 030.0f, 130.0f);
+            angle = Mathf.Clamp(angle, WeaponAndHeadAngles.MinWeaponAngle, WeaponAndHeadAngles.MaxWeaponAngle);
             Quaternion rotation = Quaternion.Euler(0f, 0f, angle);
             RightHandObj.localRotation = rotation;
             
