@@ -176,7 +176,7 @@ namespace BattleMedal.Host
         }
 
         /// <summary>
-        /// Bot test scene (issue 7): BotManager, path finding over Platform boxes laid out from the origin,
+        /// Bot test scene: BotManager, path finding over Platform boxes laid out from the origin,
         /// patrol points, an opponent for the bot to attack and a Bot.cs follower heading for it.
         /// </summary>
         private static void BuildBot()
