@@ -1,5 +1,5 @@
 using BattleMedal.ManagerActorFramework;
-using global::ManagerActorFramework;
+using ManagerActorFramework;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using BattleMedal.ManagerActorFramework;
 using Newtonsoft.Json;
 using UnityEngine;
-using global::ManagerActorFramework;
+using ManagerActorFramework;
 
 namespace TelneMex.BattleMedal.SocketIO
 {
