@@ -28,8 +28,8 @@ namespace TelneMex.BattleMedal
             playerData.grenadeAmount = 1;
             playerData.abilityAmount = 1;
             playerData.kill = 0;
-            playerData.kill = 0;
-            playerData.kill = 0;
+            playerData.gold = 0;
+            playerData.exp = 0;
             playerData.isPrimaryWeapon = true;
             playerData.controllerData.facingRight = true;
 
